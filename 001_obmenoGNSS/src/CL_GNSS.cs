@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using obmeno.Util;
 using obmeno.COM_TCP;
-using obmeno.Skyplot;
 using obmeno.GNSS.Parser;
 
 namespace obmeno.GNSS

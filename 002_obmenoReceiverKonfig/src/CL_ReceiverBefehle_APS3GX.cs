@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using obmeno.TCP;
 
 namespace obmeno.ReceiverKonfig
 {

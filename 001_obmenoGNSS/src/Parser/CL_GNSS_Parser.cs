@@ -107,6 +107,11 @@ namespace obmeno.GNSS.Parser
                 }
                 try
                 {
+                    gga.HDOP = Double.Parse(values[8], cultureInfo);
+                }
+                catch { gga.HDOP = double.NaN; }
+                try
+                {
                     gga.Altitude = Double.Parse(values[9], cultureInfo);
                 }
                 catch { gga.Altitude = double.NaN; return nullGGA; }
@@ -294,8 +299,8 @@ namespace obmeno.GNSS.Parser
                 double aziDeg = Double.NaN; // Azimuth in degrees true
                 int db = -1; // signal noise ratio in dB
                 // Each satellite takes 4 fields after the 3 header fields. For the 20-field
-                // example, (20-3)/4 = 4 groups; the checksum stays attached to the last SNR field,
-                // so that SNR fails to parse and becomes -1.
+                // example, (20-3)/4 = 4 groups; the last SNR field carries the checksum, so only
+                // the text before '*' is parsed.
                 for (int i = 0; i < (values.Length - 3) / 4; i++)
                 {
                     try
@@ -324,7 +329,7 @@ namespace obmeno.GNSS.Parser
                     }
                     try
                     {
-                        db = int.Parse(values[valindx + i * 4 + 3], cultureInfo);
+                        db = int.Parse(values[valindx + i * 4 + 3].Split('*')[0], cultureInfo);
                     }
                     catch
                     {

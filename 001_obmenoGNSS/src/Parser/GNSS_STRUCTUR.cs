@@ -107,6 +107,17 @@ namespace obmeno.GNSS.Parser
     }
 
     /// <summary>
+    /// Constellation of a satellite, taken from the talker ID of its GSV sentence.
+    /// </summary>
+    public enum eSatelliteTyp
+    {
+        Gps,
+        Glonass,
+        Galileo,
+        Beidou
+    }
+
+    /// <summary>
     /// Values match the GGA quality field, which is parsed directly into this enum.
     /// </summary>
     public enum e_GPPPM_POSITION_TYPE
