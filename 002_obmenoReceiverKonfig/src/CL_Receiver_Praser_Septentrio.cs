@@ -118,6 +118,7 @@ namespace obmeno.ReceiverKonfig
                     switch (_Data.Receivertyp)
                     {
                         case eReceiverType.APS_3G:
+                        case eReceiverType.OBMENO_ReceiverBox_V2:
                             // Only the last character of the reply is passed on as the protocol
                             // value. An empty reply makes Substring(-1) throw.
                             return CL_Receiver_Parser_APS3GX.Parser_Funkmodem_Protokoll(_str.Substring(_str.Length - 1), ref _Data);
@@ -130,6 +131,7 @@ namespace obmeno.ReceiverKonfig
                     switch (_Data.Receivertyp)
                     {
                         case eReceiverType.APS_3G:
+                        case eReceiverType.OBMENO_ReceiverBox_V2:
                             return CL_Receiver_Parser_APS3GX.Parser_Funkmodem_Funkkanal(_str, ref _Data);
                         case eReceiverType.APS_3L:
                             break;
@@ -140,6 +142,7 @@ namespace obmeno.ReceiverKonfig
                     switch (_Data.Receivertyp)
                     {
                         case eReceiverType.APS_3G:
+                        case eReceiverType.OBMENO_ReceiverBox_V2:
                             return CL_Receiver_Parser_APS3GX.Parser_Funkmodem_Funkkanalliste(_str, ref _Data);
                         case eReceiverType.APS_3L:
                             break;
