@@ -104,6 +104,11 @@ namespace obmeno.Tests
             Assert.Equal(2.0, gga.correctionAge);
             Assert.Equal("0012", gga.BaseStationId);
 
+            // South and west give negative degrees.
+            gga = CL_GNSS_Parser.ParseGGA("$GPGGA,175130.00,4807.038,S,01131.000,W,1,08,0.9,545.4,M,46.9,M,,*6A");
+            Assert.Equal(-48.1173, gga.Latitude, 4);
+            Assert.Equal(-11.516667, gga.Longitude, 6);
+
             // Three fractional second digits; no correction age and station id.
             gga = CL_GNSS_Parser.ParseGGA("$GPGGA,175130.125,4807.038,N,01131.000,E,1,08,0.9,545.4,M,46.9,M,,*47");
             Assert.Equal(125, gga.Dt.Millisecond);

@@ -15,6 +15,10 @@ namespace obmeno.GNSS
         #region Private Variables
         private string m_csResponceNEMA = string.Empty;
         private System.Text.ASCIIEncoding m_clEncoding = new System.Text.ASCIIEncoding();
+        /// <summary>
+        /// Guards the last values, which the timer ticks reset on a thread-pool thread.
+        /// </summary>
+        private static readonly object m_clLock = new object();
         #endregion
 
         #region Public Events
@@ -69,27 +73,31 @@ namespace obmeno.GNSS
                         // dispatched only for GSA.
                         if (sentence.StartsWith("$GLGGA") || sentence.StartsWith("$GPGGA"))
                         {
-                            m_clLastGGA = CL_GNSS_Parser.ParseGGA(sentence);
+                            GGA_Data gga = CL_GNSS_Parser.ParseGGA(sentence);
+                            lock (m_clLock) { m_clLastGGA = gga; }
                             if (OnChangeGGA != null)
-                                OnChangeGGA(this, new GNSS_EventArgs.GGA_Data( m_clLastGGA ));
+                                OnChangeGGA(this, new GNSS_EventArgs.GGA_Data( gga ));
                         }
                         else if (sentence.StartsWith("$GLGST") || sentence.StartsWith("$GPGST"))
                         {
-                            m_clLastGST = CL_GNSS_Parser.ParseGST(sentence);
+                            GST_Data gst = CL_GNSS_Parser.ParseGST(sentence);
+                            lock (m_clLock) { m_clLastGST = gst; }
                             if (OnChangeGST != null)
-                                OnChangeGST(this, new GNSS_EventArgs.GST_Data(m_clLastGST));
+                                OnChangeGST(this, new GNSS_EventArgs.GST_Data(gst));
                         }
                         else if (sentence.StartsWith("$GLGSV") || sentence.StartsWith("$GPGSV"))
                         {
-                            m_clLastGSV = CL_GNSS_Parser.ParseGSV(sentence);
+                            GSV_Data gsv = CL_GNSS_Parser.ParseGSV(sentence);
+                            lock (m_clLock) { m_clLastGSV = gsv; }
                             if (OnChangeGSV != null)
-                                OnChangeGSV(this, new GNSS_EventArgs.GSV_Data(m_clLastGSV));
+                                OnChangeGSV(this, new GNSS_EventArgs.GSV_Data(gsv));
                         }
                         else if (sentence.StartsWith("$GLGSA") || sentence.StartsWith("$GPGSA") || sentence.StartsWith("$GNGSA"))
                         {
-                            m_clLastGSA = CL_GNSS_Parser.ParseGSA(sentence);
+                            GSA_Data gsa = CL_GNSS_Parser.ParseGSA(sentence);
+                            lock (m_clLock) { m_clLastGSA = gsa; }
                             if (OnChangeGSA != null)
-                                OnChangeGSA(this, new GNSS_EventArgs.GSA_Data(m_clLastGSA));
+                                OnChangeGSA(this, new GNSS_EventArgs.GSA_Data(gsa));
                         }
                     }
                     else
@@ -112,19 +120,19 @@ namespace obmeno.GNSS
         /// </summary>
         internal static void GGA_Timer_Tick(Object sender, System.Timers.ElapsedEventArgs e)
         {
-            m_clLastGGA = CL_GNSS_Parser.nullGGA;
+            lock (m_clLock) { m_clLastGGA = CL_GNSS_Parser.nullGGA; }
         }
         internal static void GST_Timer_Tick(Object sender, System.Timers.ElapsedEventArgs e)
         {
-            m_clLastGST = CL_GNSS_Parser.nullGST;
+            lock (m_clLock) { m_clLastGST = CL_GNSS_Parser.nullGST; }
         }
         internal static void GSV_Timer_Tick(Object sender, System.Timers.ElapsedEventArgs e)
         {
-            m_clLastGSV = CL_GNSS_Parser.nullGSV;
+            lock (m_clLock) { m_clLastGSV = CL_GNSS_Parser.nullGSV; }
         }
         internal static void GSA_Timer_Tick(Object sender, System.Timers.ElapsedEventArgs e)
         {
-            m_clLastGSA = CL_GNSS_Parser.nullGSA;
+            lock (m_clLock) { m_clLastGSA = CL_GNSS_Parser.nullGSA; }
         }
 
         #endregion
@@ -137,19 +145,19 @@ namespace obmeno.GNSS
 
         public GGA_Data GGA
         {
-            get { return m_clLastGGA; }
+            get { lock (m_clLock) { return m_clLastGGA; } }
         }
         public GST_Data GST
         {
-            get { return m_clLastGST; }
+            get { lock (m_clLock) { return m_clLastGST; } }
         }
         public GSV_Data GSV
         {
-            get { return m_clLastGSV; }
+            get { lock (m_clLock) { return m_clLastGSV; } }
         }
         public GSA_Data GSA
         {
-            get { return m_clLastGSA; }
+            get { lock (m_clLock) { return m_clLastGSA; } }
         }
         #endregion
 

@@ -84,13 +84,16 @@ namespace obmeno.GNSS.Parser
 
                 try
                 {
-                    // A missing position returns the null fix rather than a partial one.
+                    // A missing position returns the null fix rather than a partial one. South and
+                    // west give negative degrees.
                     gga.Latitude = DMS_in_DMm(double.Parse(values[2], cultureInfo));
+                    if (values[3] == "S") gga.Latitude = -gga.Latitude;
                 }
                 catch { gga.Latitude = double.NaN; return nullGGA; }
                 try
                 {
                     gga.Longitude = DMS_in_DMm(double.Parse(values[4], cultureInfo));
+                    if (values[5] == "W") gga.Longitude = -gga.Longitude;
                 }
                 catch { gga.Longitude = double.NaN; return nullGGA; }
 

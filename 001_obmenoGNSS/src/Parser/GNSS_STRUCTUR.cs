@@ -4,8 +4,8 @@ using System.Collections.Generic;
 namespace obmeno.GNSS.Parser
 {
     /// <summary>
-    /// Position fix from a GGA sentence. Latitude and Longitude hold decimal degrees without
-    /// hemisphere sign; NaN marks a field that could not be parsed.
+    /// Position fix from a GGA sentence. Latitude and Longitude hold decimal degrees, negative for
+    /// south and west; NaN marks a field that could not be parsed.
     /// </summary>
     public struct GGA_Data
     {
