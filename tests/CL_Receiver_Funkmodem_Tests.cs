@@ -18,8 +18,8 @@ namespace obmeno.Tests
         {
             using (CL_Verbindung v = new CL_Verbindung(Produkt))
             {
-                // A modem reply that is never parsed makes the set loops run forever, so the calls
-                // run on a task that the test awaits with a limit.
+                // A modem reply that is never parsed makes the set loops retry and time out, so the
+                // calls run on a task that the test awaits with a limit.
                 await Task.Run(() => v.Receiver.Funkmodem_Einstellen(5, eRadioProtocol.Altus_Trimtalk450s_P)).WaitAsync(TimeSpan.FromSeconds(60));
                 Assert.Equal(5, v.StandIn.Funkkanal);
                 Assert.Equal(3, v.StandIn.Funkprotokoll);
@@ -34,6 +34,17 @@ namespace obmeno.Tests
                 Assert.Equal(0, liste[2].TX);
                 Assert.Equal(438.125, liste[2].RX);
                 Assert.Empty(v.Fehler);
+            }
+        }
+
+        [Fact]
+        public async Task Funkmodem_Einstellen_WithoutModem_GivesUpAndReports()
+        {
+            using (CL_Verbindung v = new CL_Verbindung("AsteRx2eL_HDC"))
+            {
+                // No modem ever reports the channel or the protocol, so both set loops give up.
+                await Task.Run(() => v.Receiver.Funkmodem_Einstellen(5, eRadioProtocol.Altus_Trimtalk450s_P)).WaitAsync(TimeSpan.FromSeconds(10));
+                Assert.Equal(new[] { "Funkmodem Funkkanal einstellen n.O. = 5", "Funkmodem Funkprotokoll einstellen n.O. = Altus_Trimtalk450s_P" }, v.Fehler);
             }
         }
     }

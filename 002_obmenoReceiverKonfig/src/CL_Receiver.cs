@@ -63,18 +63,24 @@ namespace obmeno.ReceiverKonfig
         private System.Timers.Timer m_SendTimer = new System.Timers.Timer();
         private bool m_bSendTimeOut = false;
 
+        /// <summary>
+        /// Held by Befehl_senden, so only one command list at a time sets the per-command flags.
+        /// </summary>
+        private readonly object m_SendLock = new object();
+
         private string m_csSave = string.Empty;
 
         public void Connection_OnReceiving_Data(object sender, DataStreamEventArgs e)
         {
             // The first data from an unidentified receiver triggers identification. That call
-            // blocks this receive handler until the type query finishes.
+            // blocks this receive handler until the type query finishes. While another send is
+            // running it is left to a later call, as that send waits for this handler.
             if (m_clReceiver.Receivertyp == eReceiverType.Unkown)
             {
-                if (m_bGetReceiver_Typ == false)
+                if (m_bGetReceiver_Typ == false && Monitor.TryEnter(m_SendLock))
                 {
                     m_bGetReceiver_Typ = true;
-                    Receiver_Typ_Auslesen();
+                    try { Receiver_Typ_Auslesen(); } finally { Monitor.Exit(m_SendLock); }
                 }
 
             }
@@ -161,8 +167,10 @@ namespace obmeno.ReceiverKonfig
 
                         if (m_csResponceReceiver.Substring(1).Contains('$'))
                         {
-                            // csBefehlStr is always empty at this point, so this check never
-                            // matches.
+                            // The first complete message is cut off and checked, as in receiver
+                            // parsing.
+                            csBefehlStr = m_csResponceReceiver.Substring(0, (m_csResponceReceiver.Substring(1).IndexOf('$') + 1));
+                            m_csResponceReceiver = m_csResponceReceiver.Substring(m_csResponceReceiver.Substring(1).IndexOf('$') + 1);
                             if (csBefehlStr.Contains("$GLGGA") || csBefehlStr.Contains("$GPGGA")) //wenn kein Receiver am Funkmodem angeschlossen ist kommen GGAs zurück
                             {
                                 m_nGGACount++;
@@ -240,14 +248,19 @@ namespace obmeno.ReceiverKonfig
             if (m_clReceiver.Receivertyp == eReceiverType.Unkown) { Receiver_Typ_Auslesen(); } //Fals noch kein Receiverdaten eingelesen wurden
 
             bool bOK = false;
-            // Repeats until the read-back channel matches. There is no retry limit, so a modem
-            // that never accepts the channel keeps this loop running forever.
-            while (bOK == false)
+            int nVersuche = 0;
+            // Repeats until the read-back channel matches, at most 3 times. A modem that never
+            // accepts the channel is reported through OnException.
+            while (bOK == false && nVersuche++ < 3)
             {
                 Befehl_senden(CL_Receiver_Verarbeitung.Funkmodem_Funkkanal_Einstellen(m_clReceiver, Kanal));
                 Funkmodem_Funkkanal_Auslesen();
 
                 if (m_clReceiver.Einstellungen_Funkmodem.AktiverKanal == Kanal) { bOK = true; }
+            }
+            if (bOK == false && OnException != null)
+            {
+                OnException(this, new ConnectionEventArgs("Funkmodem Funkkanal einstellen n.O. = " + Kanal));
             }
         }
 
@@ -266,12 +279,18 @@ namespace obmeno.ReceiverKonfig
             if (Protokoll != eRadioProtocol.None)
             {
                 bool bOK = false;
-                while (bOK == false)
+                int nVersuche = 0;
+                // At most 3 tries, as for the channel.
+                while (bOK == false && nVersuche++ < 3)
                 {
                     Befehl_senden(CL_Receiver_Verarbeitung.Funkmodem_Funkprotokoll_Einstellen(m_clReceiver, Protokoll));
                     Funkmodem_Funkprotokoll_Auslesen();
 
                     if (m_clReceiver.Einstellungen_Funkmodem.Protokoll == Protokoll) { bOK = true; }
+                }
+                if (bOK == false && OnException != null)
+                {
+                    OnException(this, new ConnectionEventArgs("Funkmodem Funkprotokoll einstellen n.O. = " + Protokoll));
                 }
             }
         }
@@ -357,6 +376,7 @@ namespace obmeno.ReceiverKonfig
         {
             // Per-command state is reset before each command so that nothing from the previous
             // reply is carried over.
+            lock (m_SendLock)
             foreach (ToSendBefehl clBefehl in Liste)
             {
                 m_bAntwort = false;
@@ -378,9 +398,9 @@ namespace obmeno.ReceiverKonfig
                     // A TimeOut of 0 or less falls back to 10000 ms.
                     if (clBefehl.TimeOut > 0) { m_SendTimer.Interval = clBefehl.TimeOut; } else { m_SendTimer.Interval = 10000; }
                     m_SendTimer.AutoReset = false;
-                    // The handler is added on every send and removed only on a tick or a match.
-                    // When both are skipped, subscriptions build up and one tick can run the
-                    // handler several times.
+                    // Removed first, so the handler stays subscribed once even when an earlier
+                    // send had neither a tick nor a match.
+                    m_SendTimer.Elapsed -= SendTimer_Tick;
                     m_SendTimer.Elapsed += SendTimer_Tick;
 
                     OnTransmittingHandler(null, new DataStreamEventArgs(data));
@@ -432,14 +452,13 @@ namespace obmeno.ReceiverKonfig
                     {
                         Reset_Receiver();
 
-                        // The loop only breaks when a handler is subscribed. Without one, the
-                        // remaining commands are still sent.
+                        // After a timeout the rest of the command list is skipped.
                         if (OnException != null)
                         {
                             OnException(this, new ConnectionEventArgs("Befehl senden TimeOut - Befehl konnte nicht verarbeitet werden = " + clBefehl.Befehl));
-                            m_eBefehl = eBefehl.None;
-                            break;
                         }
+                        m_eBefehl = eBefehl.None;
+                        break;
                     }
                     else
                     {

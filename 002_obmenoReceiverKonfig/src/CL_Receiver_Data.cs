@@ -50,7 +50,7 @@ namespace obmeno.ReceiverKonfig
         {
             AkkuInVerwendung = -1,
             Akku_1 = -1,
-            Akku_2 = -2
+            Akku_2 = -1
         };
         internal static Receiver_Libelle nullReceiver_Libelle = new Receiver_Libelle()
         {
