@@ -148,8 +148,7 @@ namespace obmeno.GNSS.Parser
             }
             catch (Exception exc)
             {
-                string excMsg = ((Exception)exc).Message;
-                Logger.writeToLogFile("*** exception parsing GPGGA string : " + str + "excCode: " + excMsg + " !! ***");
+                Logger.writeToLogFile("*** exception parsing GPGGA string : " + str + "excCode: " + exc.Message + " !! ***");
                 return nullGGA;
             }
         }
@@ -222,9 +221,8 @@ namespace obmeno.GNSS.Parser
                 m_GST_Timer.Start();
                 return gst;
             }
-            catch (Exception exc)
+            catch (Exception)
             {
-                string excMsg = ((Exception)exc).Message;
                 return nullGST;
             }
         }
@@ -347,9 +345,8 @@ namespace obmeno.GNSS.Parser
                 m_GSV_Timer.Start();
                 return gsv;
             }
-            catch (Exception exc)
+            catch (Exception)
             {
-                string excMsg = ((Exception)exc).Message;
                 return nullGSV;
             }
         }
@@ -419,9 +416,8 @@ namespace obmeno.GNSS.Parser
                 m_GSA_Timer.Start();
                 return gsa;
             }
-            catch(Exception exc)
+            catch(Exception)
             {
-                string excMsg = ((Exception)exc).Message;
                 return nullGSA;
             }
         }
