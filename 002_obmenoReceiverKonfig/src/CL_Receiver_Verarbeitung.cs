@@ -214,14 +214,12 @@ namespace obmeno.ReceiverKonfig
             return Liste;
         }
         //####################################################################################################
-        private static double DMm_in_DEG(double Min_Sec)
+        private static double DMm_in_DEG(double Grad_Minuten)
         {
-            double digit = Math.Floor(Min_Sec / 100);
-            double minuten = ((Min_Sec / 100) - digit) * 5 / 3;
+            double grad = Math.Floor(Grad_Minuten / 100);
+            double minuten = ((Grad_Minuten / 100) - grad) * 5 / 3;
 
-            double deg_dez = digit + minuten;
-
-            return deg_dez;
+            return grad + minuten;
         }
     }
 }

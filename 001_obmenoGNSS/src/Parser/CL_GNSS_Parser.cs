@@ -86,13 +86,13 @@ namespace obmeno.GNSS.Parser
                 {
                     // A missing position returns the null fix rather than a partial one. South and
                     // west give negative degrees.
-                    gga.Latitude = DMS_in_DMm(double.Parse(values[2], cultureInfo));
+                    gga.Latitude = DMm_in_DEG(double.Parse(values[2], cultureInfo));
                     if (values[3] == "S") gga.Latitude = -gga.Latitude;
                 }
                 catch { gga.Latitude = double.NaN; return nullGGA; }
                 try
                 {
-                    gga.Longitude = DMS_in_DMm(double.Parse(values[4], cultureInfo));
+                    gga.Longitude = DMm_in_DEG(double.Parse(values[4], cultureInfo));
                     if (values[5] == "W") gga.Longitude = -gga.Longitude;
                 }
                 catch { gga.Longitude = double.NaN; return nullGGA; }
@@ -426,12 +426,11 @@ namespace obmeno.GNSS.Parser
         /// Converts NMEA ddmm.mmmm into decimal degrees. Example: 4807.038 gives 48 + 0.07038 * 5/3
         /// = 48.1173, the same as 48 + 7.038/60.
         /// </summary>
-        private static double DMS_in_DMm(double Min_Sec)
+        private static double DMm_in_DEG(double Grad_Minuten)
         {
-            double Min = Math.Floor(Min_Sec / 100.0);
-            double Sec = ((Min_Sec / 100.0) - Min) * 5.0 / 3.0;
-            double DM = Min + Sec;
-            return DM;
+            double grad = Math.Floor(Grad_Minuten / 100.0);
+            double minuten = ((Grad_Minuten / 100.0) - grad) * 5.0 / 3.0;
+            return grad + minuten;
         }
     }
 }
