@@ -40,35 +40,34 @@ namespace obmeno.GNSS
         {
             // Bytes are decoded as ASCII; received data is appended to the buffer until a
             // following '$' closes the sentence.
-            string sTemp = m_clEncoding.GetString(e.Response);
-            m_csResponceNEMA += sTemp;
+            m_csResponceNEMA += m_clEncoding.GetString(e.Response);
             m_csResponceNEMA = m_csResponceNEMA.Replace("\0", ""); //remove NULL characters
             // A doubled leading '$' would produce an empty sentence, so one is dropped.
             if (m_csResponceNEMA.StartsWith("$$")) m_csResponceNEMA = m_csResponceNEMA.Substring(1);
-            int s = -1;
-            int e2 = -1;
-            s = m_csResponceNEMA.IndexOf('$');
-            // e2 is the absolute index of the next '$', or s - 1 when there is none, so a sentence
-            // is cut out only once the next one has begun.
-            e2 = s + m_csResponceNEMA.Substring(s + 1).IndexOf('$');
+            int start = -1;
+            int end = -1;
+            start = m_csResponceNEMA.IndexOf('$');
+            // end is the absolute index of the next '$', or start - 1 when there is none, so a
+            // sentence is cut out only once the next one has begun.
+            end = start + m_csResponceNEMA.Substring(start + 1).IndexOf('$');
 
-            if (s < 0) return;
+            if (start < 0) return;
 
-            while (e2 > 0)
+            while (end > 0)
             {
-                s = m_csResponceNEMA.IndexOf('$');
-                e2 = s + m_csResponceNEMA.Substring(s + 1).IndexOf('$');
+                start = m_csResponceNEMA.IndexOf('$');
+                end = start + m_csResponceNEMA.Substring(start + 1).IndexOf('$');
 
-                while (s >= 0 && e2 > 0)
+                while (start >= 0 && end > 0)
                 {
                     string sentence = string.Empty;
                     // With no later '$' the last sentence stays buffered until more data arrives.
-                    if (e2 > s) // sentence is complete and has no garbage at the end
+                    if (end > start) // sentence is complete and has no garbage at the end
                     {
-                        sentence = m_csResponceNEMA.Substring(s, e2 - s);
+                        sentence = m_csResponceNEMA.Substring(start, end - start);
                         // The buffer is cut before parsing, so a handler that throws does not
                         // cause the same sentence to be parsed again.
-                        m_csResponceNEMA = m_csResponceNEMA.Substring(e2);
+                        m_csResponceNEMA = m_csResponceNEMA.Substring(end);
                         // Only GP and GL talkers are dispatched for GGA, GST and GSV; GN is
                         // dispatched only for GSA.
                         if (sentence.StartsWith("$GLGGA") || sentence.StartsWith("$GPGGA"))
@@ -103,14 +102,14 @@ namespace obmeno.GNSS
                     else
                     {
                         // Drops the bytes in front of the next '$'.
-                        m_csResponceNEMA = m_csResponceNEMA.Substring(e2, m_csResponceNEMA.Length - e2);
+                        m_csResponceNEMA = m_csResponceNEMA.Substring(end, m_csResponceNEMA.Length - end);
                     }
-                    s = m_csResponceNEMA.IndexOf('$');
-                    e2 = s + m_csResponceNEMA.Substring(s + 1).IndexOf('$');
+                    start = m_csResponceNEMA.IndexOf('$');
+                    end = start + m_csResponceNEMA.Substring(start + 1).IndexOf('$');
                 }
 
                 // Drops any garbage ahead of the first '$' left in the buffer.
-                if (s > 0) m_csResponceNEMA = m_csResponceNEMA.Substring(s);
+                if (start > 0) m_csResponceNEMA = m_csResponceNEMA.Substring(start);
             }
         }
 
