@@ -122,11 +122,11 @@ namespace obmeno.ReceiverKonfig
                             // The identification reply spans several lines and holds no "$" until
                             // its end marker, so it is framed by "</rxproduct>" instead. Until
                             // that marker arrives, parsing stops and waits for more data.
-                            if (m_csResponceReceiver.Contains("$R; lif,identification\r\n----" + ">\r\n"))
+                            if (m_csResponceReceiver.Contains("$R; lif,identification\r\n---->\r\n"))
                             {
                                 if (m_csResponceReceiver.Contains("</rxproduct>"))
                                 {
-                                    csBefehlStr = m_csResponceReceiver.Substring(m_csResponceReceiver.IndexOf("$R; lif,identification\r\n----" + ">\r\n"));
+                                    csBefehlStr = m_csResponceReceiver.Substring(m_csResponceReceiver.IndexOf("$R; lif,identification\r\n---->\r\n"));
                                     if (csBefehlStr.Contains("</rxproduct>"))
                                     {
                                         csBefehlStr = csBefehlStr.Substring(0, csBefehlStr.IndexOf("</rxproduct>"));
