@@ -15,10 +15,9 @@ namespace obmeno.ReceiverKonfig
 
             // The settings read is only the mode query for now. More queries can be appended to
             // the result here.
-            List<ToSendBefehl> _Data = Receiver_Modus_Auslesen();
-            foreach (ToSendBefehl Data in _Data)
+            foreach (ToSendBefehl _befehl in Receiver_Modus_Auslesen())
             {
-                result.Add(Data);
+                result.Add(_befehl);
             }
             return result;
         }

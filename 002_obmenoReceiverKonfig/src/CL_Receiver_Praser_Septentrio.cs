@@ -65,8 +65,7 @@ namespace obmeno.ReceiverKonfig
                 // the key is 17 characters long. So one character after the equals sign is skipped
                 // before 5 characters are taken. A reply that ends less than 5 characters after
                 // that point throws ArgumentOutOfRangeException.
-                string FW_Version = cs.Substring(cs.IndexOf("firmware version=") + 18, 5);
-                _Data.FW_Version = FW_Version;
+                _Data.FW_Version = cs.Substring(cs.IndexOf("firmware version=") + 18, 5);
             }
             // Substring matches are case-sensitive. A reply with no known name returns the data
             // unchanged, and the model stays Unkown.
