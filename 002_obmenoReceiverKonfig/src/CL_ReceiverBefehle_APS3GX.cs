@@ -175,11 +175,11 @@ namespace obmeno.ReceiverKonfig
             {
                 oSendList.Add(oSend);
             }
-            // The modem numbers protocols 10 below the enum values, so enum value 12 is sent as
-            // "SL@S=2". Parser_Funkmodem_Protokoll adds the 10 back.
+            // The modem numbers protocols from the first Altus value, so enum value 12 is sent as
+            // "SL@S=2". Parser_Funkmodem_Protokoll adds the offset back.
             oSendList.Add(new ToSendBefehl()
             {
-                Befehl = "SL@S=" + ((int)Protokoll - 10).ToString(),
+                Befehl = "SL@S=" + ((int)Protokoll - (int)eRadioProtocol.Altus_SATELLINE_3AS).ToString(),
                 Antwort = "OK",
                 WaitTime = 200
             });
@@ -226,7 +226,7 @@ namespace obmeno.ReceiverKonfig
             List<ToSendBefehl> oSendList = new List<ToSendBefehl>();
             oSendList.Add(new ToSendBefehl()
             {
-                Befehl = "SL@S=" + ((int)Protokoll - 10).ToString(),
+                Befehl = "SL@S=" + ((int)Protokoll - (int)eRadioProtocol.Altus_SATELLINE_3AS).ToString(),
                 Antwort = "OK",
                 WaitTime = 200
             });

@@ -65,9 +65,9 @@ namespace obmeno.ReceiverKonfig
             {
                 Regex reg_Soll = new Regex(@"(?<Protokoll>[0-9]*$)", RegexOptions.None);
                 Match match_Soll = reg_Soll.Match(_str);
-                // Adds back the offset of 10 that is subtracted when sending. For example, reply
-                // "...2" becomes enum value 12.
-                _Data.Einstellungen_Funkmodem.Protokoll = (eRadioProtocol)(int.Parse(match_Soll.Result("${Protokoll}")) + 10);
+                // Adds back the offset of the first Altus value that is subtracted when sending.
+                // For example, reply "...2" becomes enum value 12.
+                _Data.Einstellungen_Funkmodem.Protokoll = (eRadioProtocol)(int.Parse(match_Soll.Result("${Protokoll}")) + (int)eRadioProtocol.Altus_SATELLINE_3AS);
                 return true;
             }
             catch
