@@ -5,7 +5,7 @@ namespace obmeno.ReceiverKonfig
 {
     /// <summary>
     /// Command set for the Basis V1 model. Each entry pairs the command with the expected reply, if
-    /// any, and a wait time. The wait time appears to be in milliseconds.
+    /// any, and a wait time. The wait time is in milliseconds.
     /// </summary>
     static class CL_ReceiverBefehle_Basis_V1
     {

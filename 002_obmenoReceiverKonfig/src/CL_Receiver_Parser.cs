@@ -22,8 +22,8 @@ namespace obmeno.ReceiverKonfig
         internal static CL_Receiver_Data.Receiver_Data Parser(string _str, CL_Receiver_Data.Receiver_Data _Receiver_Daten)
         {
 
-            // Routing is by message prefix. "$PASHR" must be tested before the broader "$R"-free
-            // branches. Messages with any other prefix leave the data unchanged.
+            // Routing is by message prefix. Messages with any other prefix leave the data
+            // unchanged.
             if (_str.StartsWith("$PASHR"))
             {
                 return CL_Receiver_Praser_Spectra.Praser(_str, _Receiver_Daten);

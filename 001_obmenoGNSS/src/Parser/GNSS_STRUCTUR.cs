@@ -88,7 +88,7 @@ namespace obmeno.GNSS.Parser
     }
 
     /// <summary>
-    /// Not used by the parser code shown.
+    /// Not used by the parser.
     /// </summary>
     public enum e_HRP_ModeIndicator
     {
